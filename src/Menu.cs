@@ -72,7 +72,7 @@ public class Menu : UnityEngine.MonoBehaviour {
         // isQuit is static, so every Menu instance shares it. Escape toggles the quit dialog both
         // open and closed.
         if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape)) isQuit = !isQuit;
-        // Audio follows the saved flag every frame, so a toggle made in OnGUI takes effect on the
+        // Audio follows the saved flag every frame, so music turned off in OnGUI stops on the
         // next Update.
         if (UnityEngine.PlayerPrefs.GetString("MusicOn") == "True") {
             UnityEngine.AudioListener.volume = 1f;
@@ -98,7 +98,8 @@ public class Menu : UnityEngine.MonoBehaviour {
             }
             else {
                 if (UnityEngine.GUI.Button(new UnityEngine.Rect(SW * 0.1f, SH * 0.43f, SW * 0.18f, SH * 0.17f), musicOffText, mySkin.customStyles[0])) {
-                    audio.PlayOneShot(buttonClick, 2f);
+                    audio.enabled = true;
+                    if (UnityEngine.PlayerPrefs.GetString("SoundOn") == "True") audio.PlayOneShot(buttonClick, 2f);
                     UnityEngine.PlayerPrefs.SetString("MusicOn", "True");
                     UnityEngine.PlayerPrefs.Save();
                 }
@@ -129,7 +130,7 @@ public class Menu : UnityEngine.MonoBehaviour {
                 // before scene 1 loads.
                 StartCoroutine(Load());
                 UnityEngine.Application.LoadLevel(1);
-                audio.PlayOneShot(buttonClick, 2f);
+                if (UnityEngine.PlayerPrefs.GetString("SoundOn") == "True") audio.PlayOneShot(buttonClick, 2f);
             }
         }
         else {

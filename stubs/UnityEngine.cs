@@ -93,16 +93,22 @@ namespace UnityEngine {
     public class Rigidbody : Component {
         public RigidbodyConstraints constraints;
         public Vector3 velocity;
+        Vector3 force;
 
-        // Acceleration is the only mode: mass plays no part.
+        // Acceleration only: mass plays no part, and pushes wait for the next physics step.
         public void AddForce(Vector3 force, ForceMode mode) {
-            velocity += force * PlayerLoop.deltaTime;
+            this.force += force;
+        }
+
+        internal void step() {
+            velocity += force * PlayerLoop.fixedDeltaTime;
+            force = default;
         }
     }
 
     public class AudioSource : Behaviour {
         public void PlayOneShot(AudioClip clip, float volumeScale) {
-            PlayerLoop.log(gameObject.name + " PlayOneShot " + volumeScale);
+            if (enabled) PlayerLoop.log(gameObject.name + " PlayOneShot " + volumeScale);
         }
     }
 
@@ -186,15 +192,19 @@ namespace UnityEngine {
     }
 
     public static class PlayerLoop {
-        public static double time;
-        public static float deltaTime;
+        public static double time, fixedTime;
+        public const float fixedDeltaTime = 0.02f;
 
-        // Runs one frame: Start once, Update and OnGUI on each enabled behaviour of an active object,
-        // then due coroutines; then the frame's input is forgotten and a pending level is loaded.
+        // Runs one frame: Start once, FixedUpdate and a physics step per 0.02 s passed, Update and OnGUI
+        // on each enabled behaviour of an active object, due coroutines; then input is forgotten
+        // and a pending level is loaded.
         public static void frame(float seconds) {
             time += seconds;
-            deltaTime = seconds;
             call("Start");
+            for (; fixedTime + fixedDeltaTime <= time; fixedTime += fixedDeltaTime) {
+                call("FixedUpdate");
+                foreach (var o in GameObject.all) o.GetComponent<Rigidbody>()?.step();
+            }
             call("Update");
             call("OnGUI");
             MonoBehaviour.resume();

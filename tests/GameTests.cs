@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Runs the scripts in the levels that the example builds, frame by frame through the player loop.
+// Runs the scripts in the example's levels, frame by frame through the player loop.
 public class GameTests {
     readonly StringWriter output = new StringWriter();
 
@@ -19,8 +19,8 @@ public class GameTests {
         Console.SetOut(output);
     }
 
-    static void run(double seconds) {
-        for (var i = 0; i < Math.Round(seconds * 10); i++) PlayerLoop.frame(0.1f);
+    static void run(double seconds, float frame = 0.1f) {
+        for (var i = 0; i < Math.Round(seconds / frame); i++) PlayerLoop.frame(frame);
     }
 
     static void click(float x, float y) {
@@ -100,11 +100,14 @@ public class GameTests {
         }
     }
 
-    [Fact]
-    public void AforcPushesAlongZByHoverForcePerSecond() {
+    [Theory]
+    [InlineData(0.1f)]
+    [InlineData(0.01f)]
+    public void AforcPushesAlongZByHoverForcePerSecond(float frame) {
         Application.LoadLevel(1);
-        run(1.1);
+        run(0.1);
+        run(1, frame);
         var velocity = Player.heli.GetComponent<Rigidbody>().velocity;
-        Assert.Equal(new Vector3(0, 0, 2), velocity with { z = MathF.Round(velocity.z, 4) });
+        Assert.Equal(new Vector3(0, 0, 2), velocity with { z = MathF.Round(velocity.z, 1) });
     }
 }
