@@ -85,7 +85,7 @@ public class Menu : UnityEngine.MonoBehaviour {
         UnityEngine.GUI.skin = mySkin;
         // SW and SH are read once, in the constructor. Layout values are screen fractions, so the
         // Play button on a 1280×720 screen sits at (128, 187.2) and is 230.4×93.6 px.
-        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(SW * 0.05f, SH * 0.001f, SW * 0.28f, SH * 1), BG);
+        UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(SW * 0.05f, SH * 0.001f, SW * 0.28f, SH), BG);
         UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(UnityEngine.Screen.width * 0.6f, UnityEngine.Screen.height * 0.06f, UnityEngine.Screen.width * 0.4f, UnityEngine.Screen.height * 0.6f), title);
         // While the quit dialog is open, the music, sound and Play buttons are not drawn, so they
         // cannot be clicked.
