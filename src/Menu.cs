@@ -2,7 +2,6 @@
 /// Menu screen that keeps the music and sound flags in PlayerPrefs as the strings "True" and
 /// "False", and draws its controls with immediate-mode GUI.
 /// </summary>
-[System.Serializable]
 public class Menu : UnityEngine.MonoBehaviour {
     public UnityEngine.Texture musicOnText;
     public UnityEngine.Texture musicOffText;
@@ -19,7 +18,6 @@ public class Menu : UnityEngine.MonoBehaviour {
     private bool soundSetting;
     public UnityEngine.Texture title;
 
-    [System.NonSerialized]
     public static bool isQuit;
 
     private bool istexTryMe;

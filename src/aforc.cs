@@ -1,4 +1,3 @@
-[System.Serializable]
 public class aforc : UnityEngine.MonoBehaviour {
     public float thrust;
     public float hoverForce;

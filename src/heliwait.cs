@@ -1,4 +1,3 @@
-[System.Serializable]
 public class heliwait : UnityEngine.MonoBehaviour {
     public UnityEngine.GameObject heli;
     public UnityEngine.GameObject cam1;
