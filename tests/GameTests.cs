@@ -108,6 +108,6 @@ public class GameTests {
         run(0.1);
         run(1, frame);
         var velocity = Player.heli.GetComponent<Rigidbody>().velocity;
-        Assert.Equal(new Vector3(0, 0, 2), velocity with { z = MathF.Round(velocity.z, 1) });
+        Assert.Equal(new Vector3(0, 0, 2), velocity with { z = MathF.Round(velocity.z, 4) });
     }
 }
